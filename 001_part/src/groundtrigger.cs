@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The ground's script. move.cs counts a crash only while triggered is 0.
+/// </summary>
+public class groundtrigger : MonoBehaviour
+{
+    public static int triggered;
+}
