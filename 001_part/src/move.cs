@@ -115,7 +115,7 @@ public class move : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
     {
-        // Only the first contact counts, because nothing here sets the flag back to 0.
+        // Only the first contact of each level counts: groundtrigger sets the flag back to 0 when the level starts.
         if (groundtrigger.triggered == 0)
         {
             groundtrigger.triggered = 1;
@@ -139,8 +139,6 @@ public class move : MonoBehaviour
                 Audio_Warning.GetComponent<AudioSource>().Play();
                 if (Input.GetKeyDown("r")) Audio_Warning.GetComponent<AudioSource>().Play();
             }
-
-            enabled = false;
         }
     }
 }

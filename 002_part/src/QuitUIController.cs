@@ -44,7 +44,7 @@ public class QuitUIController : MonoBehaviour
 
     public void Game2Pressed()
     {
-        Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.gametwo ");
+        Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.gametwo");
     }
 
     public void Game3Pressed()

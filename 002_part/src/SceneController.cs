@@ -242,7 +242,7 @@ public class SceneController : MonoBehaviour {
 
     string getTimeString(float t)
     {
-        // Examples: 125.7 gives "02:05", 45 gives " 00 : 45" and 7 gives " 00:07".
+        // Examples: 125.7 gives "02:05", 45 gives " 00:45" and 7 gives " 00:07".
         int tInt = Mathf.FloorToInt(t);
         string str = string.Empty;
 
@@ -258,7 +258,7 @@ public class SceneController : MonoBehaviour {
         }
         else
         {
-            str = " 00 : " + tInt;
+            str = " 00:" + tInt;
 
             //if time < 10 then use below
             if (tInt < 10)
