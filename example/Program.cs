@@ -52,7 +52,7 @@ public static class Program
     }
 
     /// <summary>An active object first, since both level setups hold objects of the same names.</summary>
-    static GameObject Find(string name) =>
+    public static GameObject Find(string name) =>
         Engine.objects.OrderBy(g => !g.activeInHierarchy).FirstOrDefault(g => g.name == name) ?? throw new ArgumentException("no object " + name);
 
     static void Set(GameObject g, string field, string value)
