@@ -32,7 +32,7 @@ public static class Engine
         foreach (var g in objects) g.Kill();
         objects.Clear(); log.Clear(); timers.Clear(); prefabs.Clear();
         PlayerPrefs.ints.Clear(); Input.held.Clear(); Input.axes.Clear();
-        Input.acceleration = new Vector3(0, 0, 0);
+        Input.acceleration = default;
         Application.platform = RuntimePlatform.LinuxPlayer;
         Time.frame = 0; quit = false; pendingLevel = null;
         building = true;
@@ -71,7 +71,7 @@ public static class Engine
     }
 
     static IEnumerable<MonoBehaviour> Live() => objects.ToList().Where(g => !g.destroyed && g.activeInHierarchy)
-        .SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()).Where(b => b.enabled && !b.destroyed);
+        .SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()).Where(b => !b.destroyed);
 
     internal static MethodInfo Method(Type t, string name) =>
         t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -270,12 +270,7 @@ public class Transform : Component
     }
 }
 
-public class Behaviour : Component
-{
-    public bool enabled = true;
-}
-
-public class MonoBehaviour : Behaviour
+public class MonoBehaviour : Component
 {
     internal bool awake, started;
 
@@ -333,10 +328,9 @@ public class AudioClip : Object { }
 public class AudioSource : Component
 {
     public float pitch = 1;
-    public bool isPlaying;
 
-    public void Play() { isPlaying = true; Engine.Log("sound: " + gameObject.name + " plays"); }
-    public void Pause() { isPlaying = false; Engine.Log("sound: " + gameObject.name + " paused"); }
+    public void Play() => Engine.Log("sound: " + gameObject.name + " plays");
+    public void Pause() => Engine.Log("sound: " + gameObject.name + " paused");
     public void PlayOneShot(AudioClip clip, float volume) => Engine.Log("sound: " + gameObject.name + " plays " + clip + " once");
 }
 
