@@ -219,9 +219,9 @@ public class GameTests
         Assert.True(heli.position.x > 10 && heli.position.y > 5);
         Assert.Equal(0.5f + Math.Abs(flight.speed) * 0.01f, Get<AudioSource>("Heli").pitch);
         Do("axis Horizontal 1", "wait 0.5");
-        Assert.Equal(30, heli.eulerAngles.y, 0.01);
-        Do("platform Android", "tilt 0.5 0", "wait 0.5");
         Assert.Equal(60, heli.eulerAngles.y, 0.01);
+        Do("platform Android", "tilt 0.5 0", "wait 0.5");
+        Assert.Equal(75, heli.eulerAngles.y, 0.01);
     }
 
     [Fact]

@@ -86,7 +86,6 @@ public class move : MonoBehaviour
         GetComponent<AudioSource>().pitch = 0.5f + Mathf.Abs(speed) * 0.01f;
 
         GetComponent<Rigidbody>().velocity = new Vector3(0, y, 0);
-        transform.Rotate(0, z, 0);
 
         if (gameover == 2 && Input.GetKey("enter") || gameover == 2 && Input.GetKey("return"))
         {
