@@ -17,7 +17,7 @@ public class HoseController : MonoBehaviour {
 		for (int i = 0; i < emiiters.Length; i++) {
 						// The object is set active again on every call, so an emitter that was
 						// turned off comes back on.
-						emiiters[i].transform.gameObject.SetActive(true);
+						emiiters[i].gameObject.SetActive(true);
 						emiiters[i].emit = true;
 
 			}

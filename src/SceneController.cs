@@ -75,8 +75,8 @@ public class SceneController : MonoBehaviour {
     {
 
         //set Car position 
-        Singleton<UniversalController>.Instance.ref_carController.transform.gameObject.transform.position = currentLevelsMeta.fireCarPOs.transform.position;
-        Singleton<UniversalController>.Instance.ref_carController.transform.gameObject.transform.rotation = currentLevelsMeta.fireCarPOs.transform.rotation;
+        Singleton<UniversalController>.Instance.ref_carController.transform.position = currentLevelsMeta.fireCarPOs.transform.position;
+        Singleton<UniversalController>.Instance.ref_carController.transform.rotation = currentLevelsMeta.fireCarPOs.transform.rotation;
       
 
         // The loading screen hides after 2.4 seconds and play starts 3.5 seconds later, about 5.9
@@ -93,7 +93,7 @@ public class SceneController : MonoBehaviour {
     IEnumerator loadInitialScene()
     {
         firstCam.transform.position = currentLevelsMeta.firstcamTransform.position;
-        firstCam.transform.eulerAngles = currentLevelsMeta.firstcamTransform.eulerAngles; ;
+        firstCam.transform.eulerAngles = currentLevelsMeta.firstcamTransform.eulerAngles;
         yield return new WaitForSeconds(0.1f);
 
 
@@ -158,7 +158,7 @@ public class SceneController : MonoBehaviour {
 
 
         // Convert rounds to the nearest value instead of cutting off, so 49.6 shows as 50.
-        uiController.setRescuedVal((System.Convert.ToInt16(rescued)));
+        uiController.setRescuedVal(System.Convert.ToInt16(rescued));
 
 
         //100% rescued So Game Is Completed ,so show Game Won UI
