@@ -23,12 +23,12 @@ public class LevelMetaGamePlay : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Each turn moves the smoke one stage lighter. The array needs at least three entries, and any
-    /// other turn value does nothing.
+    /// Stages 1 to 3 each move the smoke one step lighter. The array needs at least three entries, and
+    /// any other stage does nothing.
     /// </summary>
-    public void Reduce(int turn)
+    public void Reduce(int stage)
     {
-        if (turn == 1)
+        if (stage == 1)
         {
             // Turning off loop lets the first system play out what it has already emitted instead
             // of repeating.
@@ -37,14 +37,14 @@ public class LevelMetaGamePlay : MonoBehaviour {
             particles[1].enableEmission = true;
             particles[1].gameObject.SetActive(true);
         }
-        else if (turn == 2)
+        else if (stage == 2)
         {
             particles[1].enableEmission = false;
             particles[2].enableEmission = true;
             particles[2].gameObject.SetActive(true);
 
         }
-        else if (turn == 3)
+        else if (stage == 3)
         {
             particles[2].enableEmission = false;
         }

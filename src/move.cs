@@ -34,7 +34,7 @@ public class move : MonoBehaviour
 
     public bool canStart;
 
-    private float z;
+    private float yaw;
     private float y;
 
     void Start()
@@ -74,13 +74,13 @@ public class move : MonoBehaviour
         if (tur > maxtur) tur = maxtur;
         else if (tur < mintur) tur = mintur;
 
-        z = -1 * Input.acceleration.x * Time.deltaTime * (-turn);
+        yaw = -1 * Input.acceleration.x * Time.deltaTime * (-turn);
 
         // Off Android, the keyboard replaces tilt steering rather than adding to it.
         if (Application.platform != RuntimePlatform.Android)
-            z = Input.GetAxis("Horizontal") * Time.deltaTime * (-turn);
+            yaw = Input.GetAxis("Horizontal") * Time.deltaTime * (-turn);
 
-        transform.Rotate(0, z, 0);
+        transform.Rotate(0, yaw, 0);
 
         // Pitch rises from 0.5 at rest to 0.7 at speed 20.
         GetComponent<AudioSource>().pitch = 0.5f + Mathf.Abs(speed) * 0.01f;
