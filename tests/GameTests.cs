@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test for each job in JOBS.md, through the start's scenes and commands, then the rules they rest on.
+// One test for each thing the game does, through the start's scenes and commands, then the rules they rest on.
 public class GameTests
 {
     const string Store = "URL: https://play.google.com/store/apps/";
@@ -246,7 +246,7 @@ public class GameTests
         Assert.True(Get<Rigidbody>("Heli").useGravity);
         Logged("sound: Audio paused", "sound: Audio_A paused", "sound: Audio_Crash plays", "sound: Audio_Warning plays");
         Do("wait 0.02");
-        Assert.Equal(flight.crashforce / 5f * 0.02f, Get<Rigidbody>("Heli").velocity.x, 0.01);
+        Assert.Equal(flight.crashforce * Time.deltaTime / flight.mass, Get<Rigidbody>("Heli").velocity.x, 0.01);
         Do("key enter");
         Assert.Equal(new Vector3(0, 1.67f, 0), Program.Find("Heli").transform.position);
     }
